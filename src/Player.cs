@@ -158,6 +158,7 @@ public class Player: MonoBehaviour
             // Eating an AI player is worth two points.
             score = score + 2;
             arrangeSize();
+            UIManager.instance.UpdateScore(score);
             aiPlayer.killAI();
         }
     }
