@@ -146,9 +146,9 @@ public class Player: MonoBehaviour
         if (collider.tag == "AIPlayer")
         {
             AIPlayer aiPlayer = collider.gameObject.GetComponent<AIPlayer>();
-            // On equal scores the player still eats the AI. Only a strictly higher AI score blocks
-            // it.
-            if (this.score < aiPlayer.score)
+            // On equal scores the player still eats the AI. Only a strictly higher AI score, or no
+            // round, blocks it.
+            if (this.score < aiPlayer.score || GameManager.instance.gameState != GameStates.INGAME)
             {
                 return;
             }

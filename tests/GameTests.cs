@@ -128,8 +128,9 @@ public class GameTests
         Assert.True(game.sessionKillCount == 0 && game.gameState == GameStates.NOTPLAYING && ui.mainMenuPanel.activeSelf);
         Run("wait 61");
         Assert.False(ui.timeoutPanel.activeSelf);
+        Touch(ai.gameObject);
         Run("play", "wait 3");
-        Assert.Equal(GameStates.INGAME, game.gameState);
+        Assert.True(game.gameState == GameStates.INGAME && me.score == 0);
     }
 
     [Fact]
